@@ -1,0 +1,6 @@
+// Stand-in for the ArabicSupport package: the scripts import it and use nothing of it. An empty
+// namespace is not seen from another assembly, so it holds one unused internal class.
+namespace ArabicSupport {
+	class Unused {
+	}
+}
