@@ -120,7 +120,7 @@ public class ShopScript : MonoBehaviour {
 
 			for (int i = 0; i < sphereColors.Length; i++) {													//instantiate the ball items
 
-				Transform item = Instantiate(shopItem).transform as Transform;								//create the item and get its transform component
+				Transform item = Instantiate(shopItem).transform;											//create the item and get its transform component
 				item.transform.parent = listContent.transform;												//set the items parent as the content parent to be child of the content in the scrolling list
 
 				
@@ -142,8 +142,8 @@ public class ShopScript : MonoBehaviour {
 
 				// Each item gets its own copy of the materials, so colouring an item never changes
 				// the shared ballMat and floorMat used by the previews.
-				newBallMat = Instantiate(ballMat) as Material;												//create new materials for the floor and ball item graphics
-				newFloorMat = Instantiate(floorMat) as Material;
+				newBallMat = Instantiate(ballMat);															//create new materials for the floor and ball item graphics
+				newFloorMat = Instantiate(floorMat);
 
 				// Ball indices fall into four ranges. 0 to 23 are plain colours at price 100. From
 				// 24 up to the third-last index, balls are textured at price 100. The last two are
@@ -171,7 +171,7 @@ public class ShopScript : MonoBehaviour {
 
 			for (int i = 0; i < floorColors.Length; i++) {													//instantiate the floor items
 
-				Transform item = Instantiate(shopItem).transform as Transform;								//create the item and get its transform component
+				Transform item = Instantiate(shopItem).transform;											//create the item and get its transform component
 				item.transform.parent = listContent.transform;												//set the items parent as the content parent to be child of the content in the scrolling list
 
 				if (i % 2 == 0) {																			//add some padding to the top of items in the list, since the first 
@@ -186,8 +186,8 @@ public class ShopScript : MonoBehaviour {
 				item.localEulerAngles = new Vector3(-20f, 0, 0);											//set the rotation
 				items[i] = item.gameObject.GetComponent<ShopItem>();										//get the items instance
 
-				newBallMat = Instantiate(ballMat) as Material;												//create new materials for the floor and ball item graphics
-				newFloorMat = Instantiate(floorMat) as Material;
+				newBallMat = Instantiate(ballMat);															//create new materials for the floor and ball item graphics
+				newFloorMat = Instantiate(floorMat);
 
 				// Every floor item shows the currently equipped ball, so the preview matches what
 				// will be played.
