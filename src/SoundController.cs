@@ -9,25 +9,25 @@ public class SoundController : MonoBehaviour {
         // Case-sensitive exact match; null or unmatched names play nothing.
         switch(soundName)
         {
-            case ("moveSound"):
+            case "moveSound":
             // Play restarts this source's clip, cutting off a move sound still playing; other
             // cases use PlayOneShot, so repeats overlap.
             moveSound.Play();
             break;
-            case ("gemSound"):
+            case "gemSound":
             // Scales this source's volume by 1.5 for gems.
             gemSound.PlayOneShot(gemSound.clip, 1.5f);
             break;
-            case ("failSound"):
+            case "failSound":
             failSound.PlayOneShot(failSound.clip);
             break;
-            case ("changeColorSound"):
+            case "changeColorSound":
             changeColorSound.PlayOneShot(changeColorSound.clip);
             break;
-            case ("startGame"):
+            case "startGame":
             startGameSound.PlayOneShot(startGameSound.clip);
             break;
-            case ("button"):
+            case "button":
             buttonSound.PlayOneShot(buttonSound.clip);
             break;
             case "purchase":
